@@ -249,7 +249,7 @@ public class LevelTests : SceneTest
         pausePlay.Playpause = false;
         Enemy.EnemyDirection = new Vector3(1f, 1f, 0f);
         Enemy[] kids = All<Enemy>();
-        Vector3 kidAt = kids[0].transform.position, sandalAt = sandal.transform.position;
+        Vector3 kidAt = kids[0].transform.position, sandalAt = sandal.transform.position, momAt = scene.Thrower.transform.position;
         Click(9f, 6.5f);
         Wait(2f);
         Assert.False(setup.GameStatusPaused);
@@ -257,6 +257,7 @@ public class LevelTests : SceneTest
         Assert.Equal(kids, All<Enemy>());
         Assert.Equal(kidAt, kids[0].transform.position);
         Assert.Equal(sandalAt, sandal.transform.position);
+        Assert.Equal(momAt, scene.Thrower.transform.position);
         Assert.False(sandal.GetComponent<Animator>().enabled);
 
         NotificationCenter.DefaultCenter().PostNotification(scene.Button, "Restart");
