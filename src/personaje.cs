@@ -533,21 +533,19 @@ public class personaje : MonoBehaviour
             shadowSprite.sprite = SpriteShadow1;
             TransformShadow.localScale = new Vector3(1f, 1f, 1f);
             TransformShadow.localPosition = new Vector3(-0.18f, 0f, 0f);
-            // These thresholds are double those in CambiarElSprite, so after a throw the sprite
-            // ranks 80, 60, 40, 20.
-            if (Munición >= 80)
+            if (Munición >= 40)
             {
                 momSprite.sprite = n3;
             }
-            else if (Munición >= 60)
+            else if (Munición >= 30)
             {
                 momSprite.sprite = n2;
             }
-            else if (Munición >= 40)
+            else if (Munición >= 20)
             {
                 momSprite.sprite = n1;
             }
-            else if (Munición >= 20)
+            else if (Munición >= 10)
             {
                 momSprite.sprite = n0;
             }
@@ -563,19 +561,19 @@ public class personaje : MonoBehaviour
             TransformShadow.localPosition += new Vector3(NewPositon, 0f, 0f);
 
             //Hacia la izquierda
-            if (Munición >= 80)
+            if (Munición >= 40)
             {
                 momSprite.sprite = s3;
             }
-            else if (Munición >= 60)
+            else if (Munición >= 30)
             {
                 momSprite.sprite = s2;
             }
-            else if (Munición >= 40)
+            else if (Munición >= 20)
             {
                 momSprite.sprite = s1;
             }
-            else if (Munición >= 20)
+            else if (Munición >= 10)
             {
                 momSprite.sprite = s0;
             }

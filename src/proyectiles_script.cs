@@ -181,6 +181,7 @@ public class proyectiles_script : MonoBehaviour
                 rend.sprite = Splash;
             }
         }
+        Destroy(gameObject);
     }
 
     public void GameOver()//Reset the variables when the game is gone!

@@ -115,7 +115,7 @@ public class LevelTests : SceneTest
             Assert.Equal(ammo - 1, mom.Munición);
             Assert.Equal(mom.Munición, setup.ammo);
             Wait(0.25f);
-            Assert.Contains(rend.sprite, new[] { mom.n1, mom.s1 });
+            Assert.Contains(rend.sprite, new[] { mom.n3, mom.s3 });
         }
     }
 
