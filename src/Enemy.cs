@@ -70,7 +70,6 @@ public class Enemy : MonoBehaviour
            UpTimes =1; 
         }
         shadowSprite = shadow.GetComponent<SpriteRenderer>();
-        Transform ThisEnemyTransform = gameObject.GetComponent<Transform>();//obtenemos el componente correspondiente
         PlaceA = new Vector3(A,-7.5f,0f);
         PlaceB = new Vector3(B,-7.5f,0f); 
         PlaceC = new Vector3(C,-7.5f,0f);

@@ -112,7 +112,6 @@ public class personaje : MonoBehaviour
         reloadAmmo = false;
         angrymom = gameObject; //Saco mi propio objeto, momo cada frame xd
         //Devuelve el valor del Tranform y del SpriteRenderer para actuar sobre ellos
-        Transform Momo = angrymom.GetComponent<Transform>();
         momSprite = angrymom.GetComponent<SpriteRenderer>();
         shadowSprite = shadow.GetComponent<SpriteRenderer>();
         TransformShadow = shadow.GetComponent<Transform>();
